@@ -102,6 +102,7 @@ public class main_menu_1 : MonoBehaviour
         }
         else
         {
+            main_menu_panel.SetActive(true);
             adv_panel.SetActive(true);
         }
 
@@ -113,7 +114,6 @@ public class main_menu_1 : MonoBehaviour
 
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Screen.orientation = ScreenOrientation.Landscape;
-        main_menu_panel.SetActive(true);
         total_coins = PlayerPrefs.GetInt("total_coins");
         coins_text.text = total_coins.ToString();
     }
