@@ -188,16 +188,16 @@ public class main_menu_1 : MonoBehaviour
     /// 1 opens rating and keeps asking on later exits, 0 quits and makes later exits quit directly;
     /// other values do nothing.
     /// </summary>
-    public void yes_or_no(int temp)
+    public void yes_or_no(int answer)
     {
-        if (temp == 1)
+        if (answer == 1)
         {
             //rate us
             want_to_rate.SetActive(false);
             PlayerPrefs.SetInt("yes_no_rate_us", 1);
             show_pop_up();
         }
-        else if (temp == 0)
+        else if (answer == 0)
         {
             want_to_rate.SetActive(false);
             PlayerPrefs.SetInt("yes_no_rate_us", 0);
