@@ -1,5 +1,5 @@
-// One short test a job of ../shared/jobs.md, through the scene that the start builds, then the rules
-// the jobs rest on. The engine stand-in is static: each test starts from an empty scene and empty
+// One short test for each thing the menu does, through the scene that the start builds, then the rules
+// those rest on. The engine stand-in is static: each test starts from an empty scene and empty
 // PlayerPrefs, and the tests of this one class run one at a time.
 using System;
 using System.IO;
